@@ -33,7 +33,8 @@ public static class Program
     public static void Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        bool counted = words.Length > 0 && int.TryParse(words[0], out _);
+        int count = 0;
+        bool counted = words.Length > 0 && int.TryParse(words[0], out count);
         float horizontal = 0, vertical = 0;
         var buttons = new List<string>();
         foreach (string word in words.Skip(counted ? 1 : 0))
@@ -49,7 +50,7 @@ public static class Program
                 default: Console.Error.WriteLine($"unknown word: {word}"); break;
             }
         }
-        for (int frame = counted ? int.Parse(words[0]) : 1; frame > 0; frame--)
+        for (int frame = counted ? count : 1; frame > 0; frame--)
         {
             Input.Hold(horizontal, vertical, buttons.ToArray());
             Host.Frame();
