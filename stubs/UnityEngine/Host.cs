@@ -15,7 +15,7 @@ public static class Host
     internal static readonly List<(float due, Object obj)> destroys = new List<(float, Object)>();
     internal static int? sceneAskedFor;
 
-    static MonoBehaviour[] Scripts(IEnumerable<GameObject> from) => from.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+    internal static List<T> Components<T>(IEnumerable<GameObject> from) => from.SelectMany(o => o.components.OfType<T>()).ToList();
 
     // Calls the named method, private or not, where the script has one.
     static void Call(MonoBehaviour script, string method, object[] args) =>
@@ -23,7 +23,7 @@ public static class Host
 
     internal static void Send(IEnumerable<GameObject> from, string method, params object[] args)
     {
-        foreach (MonoBehaviour script in Scripts(from))
+        foreach (MonoBehaviour script in Components<MonoBehaviour>(from))
         {
             Call(script, method, args);
         }
@@ -46,7 +46,7 @@ public static class Host
     public static void Frame()
     {
         Time.time += Time.deltaTime;
-        foreach (MonoBehaviour script in Scripts(objects).Where(s => !s.started))
+        foreach (MonoBehaviour script in Components<MonoBehaviour>(objects).Where(s => !s.started))
         {
             script.started = true;
             Call(script, "Start", null);

@@ -55,7 +55,6 @@ public static class Physics2D
     public static Vector2 gravity = new Vector2(0, -9.81f);
 
     static bool Beyond(Vector2 depth, float least) => depth.x > least && depth.y > least;
-    static List<BoxCollider2D> Colliders() => Host.objects.SelectMany(o => o.components.OfType<BoxCollider2D>()).ToList();
 
     // The first collider on a layer in layerMask that the box overlaps somewhere on its way from
     // origin along direction for distance.
@@ -65,7 +64,7 @@ public static class Physics2D
         var swept = new Vector2(size.x + Mathf.Abs(direction.x) * distance, size.y + Mathf.Abs(direction.y) * distance);
         return new RaycastHit2D
         {
-            collider = Colliders().FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0
+            collider = Host.Components<BoxCollider2D>(Host.objects).FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0
                 && Beyond(c.Overlap(center, swept), 0))
         };
     }
@@ -74,7 +73,7 @@ public static class Physics2D
     // of solid colliders; then the enter calls for what it newly touches.
     internal static void Step()
     {
-        List<BoxCollider2D> boxes = Colliders();
+        List<BoxCollider2D> boxes = Host.Components<BoxCollider2D>(Host.objects);
         foreach (BoxCollider2D box in boxes)
         {
             Rigidbody2D body = box.gameObject.GetComponent<Rigidbody2D>();
