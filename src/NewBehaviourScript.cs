@@ -283,9 +283,7 @@ public class NewBehaviourScript : MonoBehaviour
         {
             body.gravityScale = 1.5f;
         }
-        // Uses the absolute value, so a rising speed of 16 or more is also replaced with a fall at
-        // 16.
-        if (Mathf.Abs(body.velocity.y) >= 16)
+        if (body.velocity.y <= -16)
         {
             body.velocity = new Vector2(body.velocity.x, -16);
         }

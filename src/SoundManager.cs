@@ -32,7 +32,7 @@ public class SoundManager : MonoBehaviour
         audioSource.pitch= pitch;
         audioSource.Play();
 
-        float clipLength = audioSource.clip.length;
+        float clipLength = audioSource.clip.length / Mathf.Abs(pitch);
         // The spawned copy removes itself once the clip ends, so callers need not clean up.
         Destroy(audioSource.gameObject, clipLength);
 
@@ -48,7 +48,7 @@ public class SoundManager : MonoBehaviour
         boostsound.volume = volume;
         boostsound.pitch = pitch;
 
-        float clipLength = boostsound.clip.length;
+        float clipLength = boostsound.clip.length / Mathf.Abs(pitch);
         // A freshly spawned copy is never already playing, so this check always passes.
         if (boostsound.isPlaying == false)
         {
@@ -59,7 +59,10 @@ public class SoundManager : MonoBehaviour
 
     public void Stopboostclip()
     {
-        boostsound.Stop();
+        if (boostsound != null)
+        {
+            boostsound.Stop();
+        }
     }
 
 }

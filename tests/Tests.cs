@@ -211,6 +211,7 @@ public class SceneTests : InScene
     {
         var clip = new AudioClip("Beep", 0.1f);
         Transform at = Program.player.transform;
+        SoundManager.instance.Stopboostclip();
         SoundManager.instance.PlaySound(clip, at, 0.5f, 1.5f);
         AudioSource copy = Host.objects.Last().GetComponent<AudioSource>();
         Assert.Equal(("Sound fx object(Clone)", at.position, clip, 0.5f, 1.5f, true),
